@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace OS2_Project
+{
+    /// <summary>
+    /// One arrow segment of the head path, in client pixels.
+    /// </summary>
+    class line
+    {
+        public Point s, e;
+    }
+    public class FCFS : Form
+    {
+        Bitmap off;
+        float startw, endw, starth, endh;
+        int sizeint;
+        float unit;
+        TextBox size, queue, current;
+        Button ok;
+        Label l1, l2, l3;
+        string[] queuearr;
+        int currplace2;
+        bool f = false;
+        List<line> lines = new List<line>();
+        int distance = 0;
+        public FCFS()
+        {
+            this.WindowState = FormWindowState.Maximized;
+            this.Load += new EventHandler(Form1_Load);
+            this.Paint += Form1_Paint;
+        }
+        private void Form1_Paint(object sender, PaintEventArgs e)
+        {
+            DrawDubb(this.CreateGraphics());
+        }
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            startw = 100;
+            endw = (float)ClientSize.Width - 100;
+            starth = 200;
+            endh = (float)ClientSize.Height - 100;
+            off = new Bitmap(ClientSize.Width, ClientSize.Height);
+            size = new TextBox();
+            size.Location = new Point(100, 10);
+            size.Size = new Size(200, 20);
+            size.Text = "200";
+            Controls.Add(size);
+            queue = new TextBox();
+            queue.Location = new Point(100, 100);
+            queue.Size = new Size(200, 20);
+            queue.Text = "98 183 37 122 14 124 65 67";
+            Controls.Add(queue);
+            current = new TextBox();
+            current.Location = new Point(100, 50);
+            current.Size = new Size(200, 20);
+            current.Text = "53";
+            Controls.Add(current);
+            ok = new Button();
+            ok.Location = new Point(500, 50);
+            ok.Text = "OK";
+            Controls.Add(ok);
+            ok.MouseClick += Ok_MouseClick;
+            l2 = new Label();
+            l2.BackColor = Color.White;
+            l2.Location = new Point(10, 10);
+            l2.Size = new Size(50, 20);
+            l2.Text = "Size";
+            Controls.Add(l2);
+            l3 = new Label();
+            l3.BackColor = Color.White;
+            l3.Location = new Point(10, 50);
+            l3.Size = new Size(50, 20);
+            l3.Text = "Current";
+            Controls.Add(l3);
+            l1 = new Label();
+            l1.BackColor = Color.White;
+            l1.Location = new Point(10, 100);
+            l1.Size = new Size(50, 20);
+            l1.Text = "Queue";
+            Controls.Add(l1);
+            this.Text = "FCFS Disk Scheduling";
+            DrawDubb(this.CreateGraphics());
+        }
+        private void DrawScene(Graphics g)
+        {
+            g.Clear(Color.White);
+            g.FillRectangle(Brushes.Beige, startw, starth, endw - startw, endh - starth);
+            g.DrawLine(Pens.Black, startw, starth, endw, starth);
+            if (f)
+            {
+                // queuearr is only set by dower, which sets f first, so it is non-null here.
+                int count = queuearr.Count();
+                g.DrawLine(Pens.Red, currplace2 * unit + startw, starth - 10, currplace2 * unit + startw, starth + 10);
+                g.DrawString(currplace2.ToString(), DefaultFont, Brushes.Black, currplace2 * unit + startw - 5, starth - 25);
+                g.DrawString("Total seek distance = " + distance, DefaultFont, Brushes.Black, startw, endh);
+                g.DrawLine(Pens.Red, 0 * unit + startw, starth - 10, 0 * unit + startw, starth + 10);
+                g.DrawString("0", DefaultFont, Brushes.Black, 0 * unit + startw - 5, starth - 25);
+                g.DrawLine(Pens.Red, sizeint * unit + startw, starth - 10, sizeint * unit + startw, starth + 10);
+                // The mark sits at sizeint (one past the last track) but is labelled sizeint-1, so
+                // the right edge reads as the highest track.
+                g.DrawString((sizeint - 1).ToString(), DefaultFont, Brushes.Black, sizeint * unit + startw - 5, starth - 25);
+                for (int i = 0; i < count; i++)
+                {
+                    int place = int.Parse(queuearr[i]);
+                    g.DrawLine(Pens.Red, place * unit + startw, starth - 10, place * unit + startw, starth + 10);
+                    g.DrawString(queuearr[i], DefaultFont, Brushes.Black, place * unit + startw - 5, starth - 25);
+                }
+                AdjustableArrowCap cap = new AdjustableArrowCap(5, 5);
+                Pen arrowPen = new Pen(Color.Green, 2);
+                arrowPen.CustomEndCap = cap;
+                for (int i = 0; i < lines.Count; i++)
+                {
+                    g.DrawLine(arrowPen, lines[i].s, lines[i].e);
+                    g.FillEllipse(Brushes.Green, lines[i].s.X - 3, lines[i].s.Y - 3, 6, 6);
+                    g.FillEllipse(Brushes.Green, lines[i].e.X - 3, lines[i].e.Y - 3, 6, 6);
+                }
+            }
+        }
+        /// <summary>
+        /// Draws to the off-screen bitmap first and copies it in one DrawImage call to avoid
+        /// flicker. The bitmap is sized once on Load and does not follow later resizes.
+        /// </summary>
+        private void DrawDubb(Graphics g)
+        {
+            Graphics g2 = Graphics.FromImage(off);
+            DrawScene(g2);
+            g.DrawImage(off, 0, 0);
+        }
+        void dower()
+        {
+            // Set before parsing, so a parse failure leaves f true with partly rebuilt state.
+            f = true;
+            sizeint = int.Parse(size.Text);
+            string x = queue.Text;
+            // Split on single spaces only. Repeated or trailing spaces give empty entries, and
+            // int.Parse throws on those later.
+            queuearr = x.Split(' ');
+            // Pixels per track. A size of 0 makes this infinite, and a non-numeric size throws
+            // from int.Parse before this line.
+            unit = (endw - startw) / sizeint;
+            lines = new List<line>();
+            distance = 0;
+            int count = queuearr.Count();
+            // Each request gets its own row: row i spans (i+1)*gap to (i+2)*gap, so count+2 rows
+            // fill the band without the last arrow running past endh. With the default 8 requests,
+            // 2 rows are spare.
+            int gap = (int)(endh - starth) / (count + 2);
+            int condition = int.Parse(current.Text);
+            currplace2 = condition;
+            for (int i = 0; i < count; i++)
+            {
+                int target = int.Parse(queuearr[i]);
+                // Seek distance is the sum of absolute head moves in queue order. With the
+                // defaults, 53->98->183->37->122->14->124->65->67 gives 45+85+146+85+108+110+59+2
+                // = 640.
+                distance += (int)Math.Abs(target - condition);
+                line thisline = new line();
+                thisline.s = new Point((int)(condition * unit + startw), (int)(starth + (i + 1) * gap));
+                thisline.e = new Point((int)(target * unit + startw), (int)(starth + (i + 2) * gap));
+                // The head stays at the last served track, so the next arrow starts where this one
+                // ended.
+                condition = target;
+                lines.Add(thisline);
+            }
+        }
+        private void Ok_MouseClick(object sender, EventArgs e)
+        {
+            dower();
+            DrawDubb(this.CreateGraphics());
+        }
+    }
+}
