@@ -25,4 +25,36 @@ namespace OS2_Project
         public List<Color> myRgbColor = new List<Color>();
         public int PhysicalSize;
     }
+    static class Program
+    {
+        /// <summary>
+        /// The first argument names the screen to run: FCFS, Optimal or WorstFit.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Form MyForm = null;
+            if (args.Length > 0 && args[0] == "FCFS")
+            {
+                MyForm = new FCFS();
+            }
+            else if (args.Length > 0 && args[0] == "Optimal")
+            {
+                MyForm = new Optimal();
+            }
+            else if (args.Length > 0 && args[0] == "WorstFit")
+            {
+                MyForm = new WorstFit();
+            }
+            else
+            {
+                Console.WriteLine("Usage: OS2_Project.exe FCFS|Optimal|WorstFit");
+                Environment.Exit(1);
+            }
+            // Under Mono a maximized form still has its default client size when Load runs, and
+            // every form sizes its bitmap and layout in Load, so it starts at the screen's size.
+            MyForm.Size = Screen.PrimaryScreen.WorkingArea.Size;
+            Application.Run(MyForm);
+        }
+    }
 }
