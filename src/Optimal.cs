@@ -145,13 +145,12 @@ namespace OS2_Project
             if (index < ReferenceString.Count)
             {
                 int temp = 0, tempIndex = index;
-                // The replacement phase works in rounds. A round runs ahead with temp counting
-                // references, marks which frame pages are referenced soon (isExist), then when
-                // temp reaches NumberOfFrames it rewinds index to tempIndex and resolves that one
-                // reference.
+                // The replacement phase works in rounds. A round runs ahead marking the frame pages
+                // referenced next (isExist), with temp counting marked pages, then when all pages
+                // but one are marked it rewinds index to tempIndex and resolves that one reference.
                 while (true)
                 {
-                    if (temp == NumberOfFrames)
+                    if (temp >= NumberOfFrames - 1)
                     {
                         // Rewind to the reference being resolved. The next round starts one after
                         // it.
@@ -188,10 +187,9 @@ namespace OS2_Project
                             int IndexOfReplacedPageFame = -1;
                             for (int i = 0; i < Processes[Processes.Count - 1].Pages.Count; i++)
                             {
-                                // Victim is the unmarked page with the largest PageCounter, the
-                                // oldest page not seen in the look-ahead window. If every page is
-                                // marked, IndexOfReplacedPageFame stays -1 and no frame changes,
-                                // but the column still counts as a fault.
+                                // Victim is the unmarked page, the one used farthest ahead or never
+                                // again. Among several unmarked pages it is the oldest
+                                // (largest PageCounter).
                                 if (Processes[Processes.Count - 1].Pages[i].PageCounter > Pagecount && Processes[Processes.Count - 1].Pages[i].isExist == false)
                                 {
                                     Pagecount = Processes[Processes.Count - 1].Pages[i].PageCounter;
@@ -229,20 +227,21 @@ namespace OS2_Project
                     {
                         break;
                     }
-                    // Marks each frame page that equals the reference under look-ahead.
+                    // Marks each frame page that equals the reference under look-ahead, counting it
+                    // once.
                     for (int i = 0; i < Processes[Processes.Count - 1].Pages.Count; i++)
                     {
-                        if (Processes[Processes.Count - 1].Pages[i].Page == ReferenceString[index])
+                        if (Processes[Processes.Count - 1].Pages[i].Page == ReferenceString[index] && Processes[Processes.Count - 1].Pages[i].isExist == false)
                         {
                             Processes[Processes.Count - 1].Pages[i].isExist = true;
+                            temp++;
                         }
                     }
-                    temp++;
-                    // Near the end of the string fewer than NumberOfFrames references remain. This
-                    // forces resolution so the loop does not run off the end.
-                    if (index == ReferenceString.Count - 1 && temp < NumberOfFrames)
+                    // At the end of the string the unmarked pages are never used again. This forces
+                    // resolution so the loop does not run off the end.
+                    if (index == ReferenceString.Count - 1 && temp < NumberOfFrames - 1)
                     {
-                        temp = NumberOfFrames;
+                        temp = NumberOfFrames - 1;
                     }
                     index++;
                 }
@@ -270,8 +269,8 @@ namespace OS2_Project
             Processes = new List<ProcessClass2>();
             Pages = new List<PageClass>();
             ReferenceString = new List<int>();
-            // TryParse accepts negatives, so only zero is rejected, not negative frame counts.
-            if (!(int.TryParse(NumberOfFramesBox.Text, out NumberOfFrames)) || NumberOfFrames == 0)
+            // TryParse accepts negatives, so zero and negative frame counts are rejected here.
+            if (!(int.TryParse(NumberOfFramesBox.Text, out NumberOfFrames)) || NumberOfFrames < 1)
             {
                 MessageBox.Show("Please Enter Integer Value In Number Of Frames Box And Must Be Greater Than Zero");
                 Execute = false;

@@ -67,6 +67,33 @@ namespace OS2_Project.Tests
             MyForm.Close();
         }
 
+        [Theory]
+        [InlineData("3", "1 2 3 4 2 1 5 6 2 1 2 3 7 6 3 2 1 2 3 6", 11)]
+        [InlineData("1", "1 2 1 1 3", 4)]
+        public void OptimalCountsOptimalPageFaults(string Frames, string References, int Faults)
+        {
+            Optimal MyForm = Open<Optimal>();
+            SetBox(MyForm, "NumberOfFramesBox", Frames);
+            SetBox(MyForm, "ReferenceStringBox", References);
+            Assert.False(PressDone(MyForm));
+            Assert.Equal(Faults, (int)Get(MyForm, "PageFaultCounter"));
+            Assert.Equal(References.Split(' ').Length, ((IList)Get(MyForm, "Processes")).Count);
+            MyForm.Close();
+        }
+
+        [Theory]
+        [InlineData("-1", "1 2 3")]
+        [InlineData("3", "1 x 3")]
+        public void OptimalRefusesBadInput(string Frames, string References)
+        {
+            Optimal MyForm = Open<Optimal>();
+            SetBox(MyForm, "NumberOfFramesBox", Frames);
+            SetBox(MyForm, "ReferenceStringBox", References);
+            Assert.True(PressDone(MyForm));
+            Assert.False((bool)Get(MyForm, "Execute"));
+            MyForm.Close();
+        }
+
         [Fact]
         public void WorstFitPlacesTheDefaults()
         {
