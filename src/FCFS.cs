@@ -36,7 +36,7 @@ namespace OS2_Project
         }
         private void Form1_Paint(object sender, PaintEventArgs e)
         {
-            DrawDubb(this.CreateGraphics());
+            DrawDubb(e.Graphics);
         }
         private void Form1_Load(object sender, EventArgs e)
         {
@@ -93,7 +93,7 @@ namespace OS2_Project
             g.DrawLine(Pens.Black, startw, starth, endw, starth);
             if (f)
             {
-                // queuearr is only set by dower, which sets f first, so it is non-null here.
+                // dower sets f only once every box has parsed, so queuearr is set and parses here.
                 int count = queuearr.Count();
                 g.DrawLine(Pens.Red, currplace2 * unit + startw, starth - 10, currplace2 * unit + startw, starth + 10);
                 g.DrawString(currplace2.ToString(), DefaultFont, Brushes.Black, currplace2 * unit + startw - 5, starth - 25);
@@ -119,6 +119,8 @@ namespace OS2_Project
                     g.FillEllipse(Brushes.Green, lines[i].s.X - 3, lines[i].s.Y - 3, 6, 6);
                     g.FillEllipse(Brushes.Green, lines[i].e.X - 3, lines[i].e.Y - 3, 6, 6);
                 }
+                arrowPen.Dispose();
+                cap.Dispose();
             }
         }
         /// <summary>
@@ -129,17 +131,18 @@ namespace OS2_Project
         {
             Graphics g2 = Graphics.FromImage(off);
             DrawScene(g2);
+            g2.Dispose();
             g.DrawImage(off, 0, 0);
         }
         void dower()
         {
-            // Set before parsing, so a parse failure leaves f true with partly rebuilt state.
-            f = true;
+            // Cleared before parsing and set at the end, so a parse failure draws no partly rebuilt
+            // state.
+            f = false;
             sizeint = int.Parse(size.Text);
             string x = queue.Text;
-            // Split on single spaces only. Repeated or trailing spaces give empty entries, and
-            // int.Parse throws on those later.
-            queuearr = x.Split(' ');
+            // Split on spaces, dropping the empty entries that repeated or trailing spaces give.
+            queuearr = x.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             // Pixels per track. A size of 0 makes this infinite, and a non-numeric size throws
             // from int.Parse before this line.
             unit = (endw - startw) / sizeint;
@@ -167,10 +170,19 @@ namespace OS2_Project
                 condition = target;
                 lines.Add(thisline);
             }
+            f = true;
         }
         private void Ok_MouseClick(object sender, EventArgs e)
         {
-            dower();
+            // A box that does not parse leaves f false, so only the background is drawn.
+            try
+            {
+                dower();
+            }
+            catch (FormatException)
+            {
+                MessageBox.Show("Please Enter Integer Values In Size, Current And Queue Boxes");
+            }
             DrawDubb(this.CreateGraphics());
         }
     }

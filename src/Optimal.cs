@@ -277,9 +277,9 @@ namespace OS2_Project
             }
             else
             {
-                // A run of whitespace is one separator, but leading or trailing whitespace yields
-                // an empty entry that fails TryParse and aborts with a message.
-                string[] Numbers = Regex.Split(ReferenceStringBox.Text, @"\s{1,}");
+                // A run of whitespace is one separator. Leading and trailing whitespace is trimmed
+                // first, so it yields no empty entry.
+                string[] Numbers = Regex.Split(ReferenceStringBox.Text.Trim(), @"\s{1,}");
                 int Temp;
                 for (int i = 0; i < Numbers.Length; i++)
                 {
@@ -461,17 +461,22 @@ namespace OS2_Project
                     }
                     Xvalue += Distance;
                 }
+                Text.Dispose();
                 Text = new Font("Arial", 20);
                 Coordinates = new PointF(NumberOfPageFaultX, NumberOfPageFaultY);
                 g.DrawString("Number Of Page Faults = " + PageFaultCounter, Text, Brushes.Red, Coordinates, Format);
+                Text.Dispose();
+                Format.Dispose();
             }
         }
         private void DrawDoubleBuffer()
         {
             Graphics g2 = Graphics.FromImage(off);
             DrawScene(g2);
+            g2.Dispose();
             Graphics g1 = CreateGraphics();
             g1.DrawImage(off, 0, 0);
+            g1.Dispose();
         }
     }
 }

@@ -147,9 +147,9 @@ namespace OS2_Project
                 Execute = false;
                 return;
             }
-            // Splitting on whitespace runs gives an empty first or last entry when the text has
-            // leading or trailing spaces. That entry changes the count or fails to parse.
-            string[] strs = Regex.Split(SizeOfProcessesBox.Text, @"\s{1,}");
+            // The text is trimmed before splitting on whitespace runs, so leading or trailing
+            // spaces give no empty entry to change the count or fail to parse.
+            string[] strs = Regex.Split(SizeOfProcessesBox.Text.Trim(), @"\s{1,}");
             if(strs.Length != NumberOfProcesses)
             {
                 MessageBox.Show("Please Enter Number Of Processes Equal To Number Of Processes Size");
@@ -176,7 +176,7 @@ namespace OS2_Project
                 Execute = false;
                 return;
             }
-            strs = Regex.Split(SizeOfPartitionsBox.Text, @"\s{1,}");
+            strs = Regex.Split(SizeOfPartitionsBox.Text.Trim(), @"\s{1,}");
             if (strs.Length != NumberOfPartations)
             {
                 MessageBox.Show("Please Enter Number Of Partitions Equal To Number Of Partitions Size");
@@ -379,8 +379,10 @@ namespace OS2_Project
                         // Processes are laid left to right from the partition's start.
                         // PhysicalPartitionWidth is the x position where the next one begins.
                         g.FillRectangle(myBrush, PhysicalPartitionWidth, YBar, PhysicalProcessSize, BarH);
+                        myBrush.Dispose();
 
                                                 
+                        font.Dispose();
                         font = new Font("Arial", 10);
                         x = PhysicalPartitionWidth + PhysicalProcessSize / 2;
                         y = YBar + BarH / 2;
@@ -388,6 +390,7 @@ namespace OS2_Project
                         x = PhysicalPartitionWidth + PhysicalProcessSize / 2;
                         y = YBar + BarH / 2+ 15;
                         point2 = new PointF(x, y);
+                        Format2.Dispose();
                         Format2 = new StringFormat();
                         Format2.Alignment = StringAlignment.Center;
                         g.DrawString("P" + (Partitions[i].MyProcesses[j].Index + 1), font, Brushes.Black, point, Format2);
@@ -415,6 +418,7 @@ namespace OS2_Project
                     y = YBar - 30;
                     point2 = new PointF(x, y);
                     g.DrawString(Partitions[i].Size + "", font, Brushes.Black, point2, Format2);
+                    p.Dispose();
                     p = new Pen(Color.White,5);
                     g.DrawLine(p, counting + Partitions[i].PhysicalSize, YBar, counting + Partitions[i].PhysicalSize, YBar + BarH);
                     counting += Partitions[i].PhysicalSize;
@@ -425,8 +429,12 @@ namespace OS2_Project
                 x = (XBar + BarW) / 2;
                 y = YBar + BarH + 40;
                 point2 = new PointF(x, y);
+                p.Dispose();
+                font.Dispose();
                 font = new Font("Arial", 15);
                 g.DrawString(UnAdded, font, Brushes.Red, point2, Format2);
+                font.Dispose();
+                Format2.Dispose();
             }
         }
         private void DrawDoubleBuffer()
@@ -435,9 +443,11 @@ namespace OS2_Project
             // DrawImage, so the window does not show a half-drawn frame.
             Graphics g = Graphics.FromImage(off);
             DrawScene(g);
+            g.Dispose();
 
             Graphics g2 = this.CreateGraphics();
             g2.DrawImage(off,0,0);
+            g2.Dispose();
         }
         #endregion
         

@@ -34,9 +34,9 @@ namespace OS2_Project.Tests
             ((TextBox)Get(MyForm, Name)).Text = Text;
         }
         /// <summary>
-        /// Presses Done. A timer closes any message box it opens; returns whether one was open.
+        /// Runs Click. A timer closes any message box it opens; returns whether one was open.
         /// </summary>
-        static bool PressDone(Form MyForm)
+        static bool Press(Form MyForm, Action Click)
         {
             bool Shown = false;
             Timer Closer = new Timer();
@@ -50,20 +50,43 @@ namespace OS2_Project.Tests
                 }
             };
             Closer.Start();
-            MyForm.Controls.OfType<Button>().First(b => b.Text == "Done").PerformClick();
+            Click();
             Closer.Dispose();
             return Shown;
         }
+        static bool PressDone(Form MyForm)
+        {
+            return Press(MyForm, () => MyForm.Controls.OfType<Button>().First(b => b.Text == "Done").PerformClick());
+        }
+        static bool PressOk(FCFS MyForm)
+        {
+            return Press(MyForm, () => typeof(FCFS).GetMethod("Ok_MouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(MyForm, new object[] { null, EventArgs.Empty }));
+        }
 
-        [Fact]
-        public void FcfsDrawsTheDefaultQueue()
+        [Theory]
+        [InlineData("98 183 37 122 14 124 65 67")]
+        [InlineData("98 183  37 122 14 124 65 67 ")]
+        public void FcfsDrawsTheDefaultQueue(string Queue)
         {
             FCFS MyForm = Open<FCFS>();
-            typeof(FCFS).GetMethod("Ok_MouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(MyForm, new object[] { null, EventArgs.Empty });
+            SetBox(MyForm, "queue", Queue);
+            Assert.False(PressOk(MyForm));
             IList Lines = (IList)Get(MyForm, "lines");
             Assert.Equal(640, (int)Get(MyForm, "distance"));
             Assert.Equal(8, Lines.Count);
             Assert.Equal((int)(53 * (float)Get(MyForm, "unit") + (float)Get(MyForm, "startw")), ((Point)Get(Lines[0], "s")).X);
+            MyForm.Close();
+        }
+
+        [Theory]
+        [InlineData("size", "abc")]
+        [InlineData("queue", "98 x")]
+        public void FcfsStillDrawsAfterBadInput(string Box, string Text)
+        {
+            FCFS MyForm = Open<FCFS>();
+            SetBox(MyForm, Box, Text);
+            Assert.True(PressOk(MyForm));
+            Assert.False((bool)Get(MyForm, "f"));
             MyForm.Close();
         }
 
