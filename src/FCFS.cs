@@ -22,10 +22,10 @@ namespace OS2_Project
         float unit;
         TextBox size, queue, current;
         Button ok;
-        Label l1, l2, l3;
+        Label queuelabel, sizelabel, currentlabel;
         string[] queuearr;
-        int currplace2;
-        bool f = false;
+        int currplace;
+        bool execute = false;
         List<line> lines = new List<line>();
         int distance = 0;
         public FCFS()
@@ -36,14 +36,14 @@ namespace OS2_Project
         }
         private void Form1_Paint(object sender, PaintEventArgs e)
         {
-            DrawDubb(e.Graphics);
+            DrawDoubleBuffer(e.Graphics);
         }
         private void Form1_Load(object sender, EventArgs e)
         {
             startw = 100;
-            endw = (float)ClientSize.Width - 100;
+            endw = ClientSize.Width - 100;
             starth = 200;
-            endh = (float)ClientSize.Height - 100;
+            endh = ClientSize.Height - 100;
             off = new Bitmap(ClientSize.Width, ClientSize.Height);
             size = new TextBox();
             size.Location = new Point(100, 10);
@@ -65,38 +65,39 @@ namespace OS2_Project
             ok.Text = "OK";
             Controls.Add(ok);
             ok.MouseClick += Ok_MouseClick;
-            l2 = new Label();
-            l2.BackColor = Color.White;
-            l2.Location = new Point(10, 10);
-            l2.Size = new Size(50, 20);
-            l2.Text = "Size";
-            Controls.Add(l2);
-            l3 = new Label();
-            l3.BackColor = Color.White;
-            l3.Location = new Point(10, 50);
-            l3.Size = new Size(50, 20);
-            l3.Text = "Current";
-            Controls.Add(l3);
-            l1 = new Label();
-            l1.BackColor = Color.White;
-            l1.Location = new Point(10, 100);
-            l1.Size = new Size(50, 20);
-            l1.Text = "Queue";
-            Controls.Add(l1);
+            sizelabel = new Label();
+            sizelabel.BackColor = Color.White;
+            sizelabel.Location = new Point(10, 10);
+            sizelabel.Size = new Size(50, 20);
+            sizelabel.Text = "Size";
+            Controls.Add(sizelabel);
+            currentlabel = new Label();
+            currentlabel.BackColor = Color.White;
+            currentlabel.Location = new Point(10, 50);
+            currentlabel.Size = new Size(50, 20);
+            currentlabel.Text = "Current";
+            Controls.Add(currentlabel);
+            queuelabel = new Label();
+            queuelabel.BackColor = Color.White;
+            queuelabel.Location = new Point(10, 100);
+            queuelabel.Size = new Size(50, 20);
+            queuelabel.Text = "Queue";
+            Controls.Add(queuelabel);
             this.Text = "FCFS Disk Scheduling";
-            DrawDubb(this.CreateGraphics());
+            DrawDoubleBuffer(this.CreateGraphics());
         }
         private void DrawScene(Graphics g)
         {
             g.Clear(Color.White);
             g.FillRectangle(Brushes.Beige, startw, starth, endw - startw, endh - starth);
             g.DrawLine(Pens.Black, startw, starth, endw, starth);
-            if (f)
+            if (execute)
             {
-                // dower sets f only once every box has parsed, so queuearr is set and parses here.
+                // CalcPath sets execute only once every box has parsed, so queuearr is set and parses
+                // here.
                 int count = queuearr.Count();
-                g.DrawLine(Pens.Red, currplace2 * unit + startw, starth - 10, currplace2 * unit + startw, starth + 10);
-                g.DrawString(currplace2.ToString(), DefaultFont, Brushes.Black, currplace2 * unit + startw - 5, starth - 25);
+                g.DrawLine(Pens.Red, currplace * unit + startw, starth - 10, currplace * unit + startw, starth + 10);
+                g.DrawString(currplace.ToString(), DefaultFont, Brushes.Black, currplace * unit + startw - 5, starth - 25);
                 g.DrawString("Total seek distance = " + distance, DefaultFont, Brushes.Black, startw, endh);
                 g.DrawLine(Pens.Red, 0 * unit + startw, starth - 10, 0 * unit + startw, starth + 10);
                 g.DrawString("0", DefaultFont, Brushes.Black, 0 * unit + startw - 5, starth - 25);
@@ -127,22 +128,21 @@ namespace OS2_Project
         /// Draws to the off-screen bitmap first and copies it in one DrawImage call to avoid
         /// flicker. The bitmap is sized once on Load and does not follow later resizes.
         /// </summary>
-        private void DrawDubb(Graphics g)
+        private void DrawDoubleBuffer(Graphics g)
         {
             Graphics g2 = Graphics.FromImage(off);
             DrawScene(g2);
             g2.Dispose();
             g.DrawImage(off, 0, 0);
         }
-        void dower()
+        void CalcPath()
         {
             // Cleared before parsing and set at the end, so a parse failure draws no partly rebuilt
             // state.
-            f = false;
+            execute = false;
             sizeint = int.Parse(size.Text);
-            string x = queue.Text;
             // Split on spaces, dropping the empty entries that repeated or trailing spaces give.
-            queuearr = x.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            queuearr = queue.Text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             // Pixels per track. A size of 0 makes this infinite, and a non-numeric size throws
             // from int.Parse before this line.
             unit = (endw - startw) / sizeint;
@@ -153,37 +153,37 @@ namespace OS2_Project
             // fill the band without the last arrow running past endh. With the default 8 requests,
             // 2 rows are spare.
             int gap = (int)(endh - starth) / (count + 2);
-            int condition = int.Parse(current.Text);
-            currplace2 = condition;
+            int head = int.Parse(current.Text);
+            currplace = head;
             for (int i = 0; i < count; i++)
             {
                 int target = int.Parse(queuearr[i]);
                 // Seek distance is the sum of absolute head moves in queue order. With the
                 // defaults, 53->98->183->37->122->14->124->65->67 gives 45+85+146+85+108+110+59+2
                 // = 640.
-                distance += (int)Math.Abs(target - condition);
+                distance += Math.Abs(target - head);
                 line thisline = new line();
-                thisline.s = new Point((int)(condition * unit + startw), (int)(starth + (i + 1) * gap));
+                thisline.s = new Point((int)(head * unit + startw), (int)(starth + (i + 1) * gap));
                 thisline.e = new Point((int)(target * unit + startw), (int)(starth + (i + 2) * gap));
                 // The head stays at the last served track, so the next arrow starts where this one
                 // ended.
-                condition = target;
+                head = target;
                 lines.Add(thisline);
             }
-            f = true;
+            execute = true;
         }
         private void Ok_MouseClick(object sender, EventArgs e)
         {
-            // A box that does not parse leaves f false, so only the background is drawn.
+            // A box that does not parse leaves execute false, so only the background is drawn.
             try
             {
-                dower();
+                CalcPath();
             }
             catch (FormatException)
             {
                 MessageBox.Show("Please Enter Integer Values In Size, Current And Queue Boxes");
             }
-            DrawDubb(this.CreateGraphics());
+            DrawDoubleBuffer(this.CreateGraphics());
         }
     }
 }

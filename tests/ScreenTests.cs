@@ -86,7 +86,7 @@ namespace OS2_Project.Tests
             FCFS MyForm = Open<FCFS>();
             SetBox(MyForm, Box, Text);
             Assert.True(PressOk(MyForm));
-            Assert.False((bool)Get(MyForm, "f"));
+            Assert.False((bool)Get(MyForm, "execute"));
             MyForm.Close();
         }
 
