@@ -91,7 +91,6 @@ namespace OS2_Project
                 else
                 {
                     int subIndex = 0;
-                    subIndex = 0;
                     for (; subIndex < Processes[index - 1].Pages.Count; subIndex++)
                     {
                         if (Processes[index - 1].Pages[subIndex].Page == ReferenceString[index])
@@ -144,19 +143,19 @@ namespace OS2_Project
             }
             if (index < ReferenceString.Count)
             {
-                int temp = 0, tempIndex = index;
+                int markedCount = 0, tempIndex = index;
                 // The replacement phase works in rounds. A round runs ahead marking the frame pages
-                // referenced next (isExist), with temp counting marked pages, then when all pages
+                // referenced next (isExist), with markedCount counting them, then when all pages
                 // but one are marked it rewinds index to tempIndex and resolves that one reference.
                 while (true)
                 {
-                    if (temp >= NumberOfFrames - 1)
+                    if (markedCount >= NumberOfFrames - 1)
                     {
                         // Rewind to the reference being resolved. The next round starts one after
                         // it.
                         index = tempIndex;
                         tempIndex = index + 1;
-                        temp = 0;
+                        markedCount = 0;
                         int subIndex = 0;
                         for (; subIndex < Processes[Processes.Count - 1].Pages.Count; subIndex++)
                         {
@@ -183,23 +182,23 @@ namespace OS2_Project
                         }
                         else if (subIndex == Processes[Processes.Count - 1].Pages.Count)
                         {
-                            int Pagecount = 0;
-                            int IndexOfReplacedPageFame = -1;
+                            int OldestPageCounter = 0;
+                            int IndexOfReplacedPageFrame = -1;
                             for (int i = 0; i < Processes[Processes.Count - 1].Pages.Count; i++)
                             {
                                 // Victim is the unmarked page, the one used farthest ahead or never
                                 // again. Among several unmarked pages it is the oldest
                                 // (largest PageCounter).
-                                if (Processes[Processes.Count - 1].Pages[i].PageCounter > Pagecount && Processes[Processes.Count - 1].Pages[i].isExist == false)
+                                if (Processes[Processes.Count - 1].Pages[i].PageCounter > OldestPageCounter && Processes[Processes.Count - 1].Pages[i].isExist == false)
                                 {
-                                    Pagecount = Processes[Processes.Count - 1].Pages[i].PageCounter;
-                                    IndexOfReplacedPageFame = i;
+                                    OldestPageCounter = Processes[Processes.Count - 1].Pages[i].PageCounter;
+                                    IndexOfReplacedPageFrame = i;
                                 }
                             }
                             Process = new ProcessClass2();
                             for (int i = 0; i < Processes[Processes.Count - 1].Pages.Count; i++)
                             {
-                                if (i == IndexOfReplacedPageFame)
+                                if (i == IndexOfReplacedPageFrame)
                                 {
                                     Page = new PageClass();
                                     Page.isExist = false;
@@ -234,14 +233,14 @@ namespace OS2_Project
                         if (Processes[Processes.Count - 1].Pages[i].Page == ReferenceString[index] && Processes[Processes.Count - 1].Pages[i].isExist == false)
                         {
                             Processes[Processes.Count - 1].Pages[i].isExist = true;
-                            temp++;
+                            markedCount++;
                         }
                     }
                     // At the end of the string the unmarked pages are never used again. This forces
                     // resolution so the loop does not run off the end.
-                    if (index == ReferenceString.Count - 1 && temp < NumberOfFrames - 1)
+                    if (index == ReferenceString.Count - 1 && markedCount < NumberOfFrames - 1)
                     {
-                        temp = NumberOfFrames - 1;
+                        markedCount = NumberOfFrames - 1;
                     }
                     index++;
                 }
@@ -383,14 +382,14 @@ namespace OS2_Project
             DoneButton.Click += DoneButton_Click;
             Controls.Add(DoneButton);
 
-            Button MyLabel = new Button();
-            MyLabel.Size = new Size(300, 50);
+            Button WindowTitle = new Button();
+            WindowTitle.Size = new Size(300, 50);
             // Centred using DoneButton's width rather than its own, so it sits off-centre by the
             // width difference.
-            MyLabel.Left = ClientSize.Width / 2 - DoneButton.Width / 2;
-            MyLabel.Top = 5;
-            MyLabel.Text = "Optimal Page && Frame Replacement Algorithm";
-            Controls.Add(MyLabel);
+            WindowTitle.Left = ClientSize.Width / 2 - DoneButton.Width / 2;
+            WindowTitle.Top = 5;
+            WindowTitle.Text = "Optimal Page && Frame Replacement Algorithm";
+            Controls.Add(WindowTitle);
 
             NumberOfPageFaultX = ClientSize.Width - DoneButton.Width * 4 - Left;
             NumberOfPageFaultY = Top + DoneButton.Height / 8;
@@ -406,7 +405,7 @@ namespace OS2_Project
             if (Execute == true)
             {
                 g.FillRectangle(Brushes.White, XBar, YBar, BarW, BarH);
-                Font Text = new Font("Arial", 10);
+                Font TextFont = new Font("Arial", 10);
                 StringFormat Format = new StringFormat();
                 Format.Alignment = StringAlignment.Center;
                 // Column width is the full bar extent divided by the number of columns, so more
@@ -424,7 +423,7 @@ namespace OS2_Project
                     Coordinates = new PointF(Xvalue, Yvalue);
                     // Columns match references by position, which holds because Calc adds exactly
                     // one column per resolved reference, in order.
-                    g.DrawString((ReferenceString[i] + ""), Text, Brushes.Red, Coordinates, Format);
+                    g.DrawString((ReferenceString[i] + ""), TextFont, Brushes.Red, Coordinates, Format);
                     Yvalue += 30;
                     int j = 0;
                     for (; j < Processes[i].Pages.Count; j++)
@@ -433,7 +432,7 @@ namespace OS2_Project
                         g.DrawRectangle(Pens.Gray, Xvalue - Distance / 4, Yvalue, Distance / 2, Height);
                         Yvalue += Height / 2;
                         Coordinates = new PointF(Xvalue, Yvalue);
-                        g.DrawString("" + Processes[i].Pages[j].Page, Text, Brushes.Black, Coordinates, Format);
+                        g.DrawString("" + Processes[i].Pages[j].Page, TextFont, Brushes.Black, Coordinates, Format);
                         Yvalue += (Height - Height / 2);
                         Coordinates = new PointF(Xvalue, Yvalue);
                     }
@@ -453,19 +452,19 @@ namespace OS2_Project
                     Coordinates = new PointF(Xvalue, Yvalue);
                     if (Processes[i].isPageFault == true)
                     {
-                        g.DrawString("Page\nFault", Text, Brushes.Red, Coordinates, Format);
+                        g.DrawString("Page\nFault", TextFont, Brushes.Red, Coordinates, Format);
                     }
                     else
                     {
-                        g.DrawString("Not\nPage\nFault", Text, Brushes.Black, Coordinates, Format);
+                        g.DrawString("Not\nPage\nFault", TextFont, Brushes.Black, Coordinates, Format);
                     }
                     Xvalue += Distance;
                 }
-                Text.Dispose();
-                Text = new Font("Arial", 20);
+                TextFont.Dispose();
+                TextFont = new Font("Arial", 20);
                 Coordinates = new PointF(NumberOfPageFaultX, NumberOfPageFaultY);
-                g.DrawString("Number Of Page Faults = " + PageFaultCounter, Text, Brushes.Red, Coordinates, Format);
-                Text.Dispose();
+                g.DrawString("Number Of Page Faults = " + PageFaultCounter, TextFont, Brushes.Red, Coordinates, Format);
+                TextFont.Dispose();
                 Format.Dispose();
             }
         }
