@@ -18,7 +18,7 @@ namespace OS2_Project
         TextBox NumberOfPartitionsBox = new TextBox();
         TextBox SizeOfPartitionsBox = new TextBox();
         int NumberOfProcesses = 0;
-        int NumberOfPartations = 0;
+        int NumberOfPartitions = 0;
         float MemorySize = 0;
         bool Execute = false;
         string UnAdded = null;
@@ -38,7 +38,7 @@ namespace OS2_Project
         {
             CollectData();
             Calc();
-            DrawDoubleBuffer(); ;
+            DrawDoubleBuffer();
         }
         void Calc()
         {
@@ -170,14 +170,14 @@ namespace OS2_Project
                 Process.Size = size;
                 Processes.Add(Process);
             }
-            if (!int.TryParse(NumberOfPartitionsBox.Text, out NumberOfPartations))
+            if (!int.TryParse(NumberOfPartitionsBox.Text, out NumberOfPartitions))
             {
                 MessageBox.Show("Please Enter Integer For Number Of Partitions");
                 Execute = false;
                 return;
             }
             strs = Regex.Split(SizeOfPartitionsBox.Text.Trim(), @"\s{1,}");
-            if (strs.Length != NumberOfPartations)
+            if (strs.Length != NumberOfPartitions)
             {
                 MessageBox.Show("Please Enter Number Of Partitions Equal To Number Of Partitions Size");
                 Execute = false;
@@ -211,7 +211,7 @@ namespace OS2_Project
                 s += Processes[i].Index + " " + Processes[i].Size + "\n";
             }
             s += "\n";
-            s += NumberOfPartations + "\n";
+            s += NumberOfPartitions + "\n";
             for (int i = 0; i < Partitions.Count; i++)
             {
                 s += Partitions[i].Size + " " + Partitions[i].SizeRemaining + "\n";
@@ -247,7 +247,7 @@ namespace OS2_Project
             int LabelY = 100;
             int LabelsPadding = 10;
 
-            //NumberOfPsocessLabel
+            //NumberOfProcessesLabel
             Label NumberOfProcessesLabel = new Label();
             NumberOfProcessesLabel.AutoSize = true;
             NumberOfProcessesLabel.BackColor = Color.White;
@@ -263,7 +263,7 @@ namespace OS2_Project
             NumberOfProcessesBox.Text = "5";
             this.Controls.Add(NumberOfProcessesBox);
 
-            //SizeOfPsocessLabel
+            //SizeOfProcessLabel
             Label SizeOfProcessLabel = new Label();
             SizeOfProcessLabel.AutoSize = true;
             SizeOfProcessLabel.Text = "Size Of Processes:";
@@ -370,7 +370,7 @@ namespace OS2_Project
                     int PhysicalPartitionWidth = counting;
                     // Pixels per unit for this partition, taken from its truncated PhysicalSize so
                     // that processes stay inside its slice.
-                    float ProcessPhysicalSizeProportion = (float)Partitions[i].PhysicalSize / (float)Partitions[i].Size;                    
+                    float ProcessPhysicalSizeProportion = (float)Partitions[i].PhysicalSize / Partitions[i].Size;                    
                     int PhysicalProcessSize = Partitions[i].PhysicalSize / 2;
                     for (int j = 0; j < Partitions[i].MyProcesses.Count; j++)
                     {
